@@ -185,7 +185,7 @@ namespace SE5_Datafile_Viewer
 			// 
 			// saveFileDialog1
 			// 
-			this.saveFileDialog1.CheckFileExists = true;
+			this.saveFileDialog1.CheckFileExists = false;
 			this.saveFileDialog1.Filter = "Text files|*.txt";
 			this.saveFileDialog1.FileOk += new System.ComponentModel.CancelEventHandler(this.SaveFileDialog1FileOk);
 			// 
