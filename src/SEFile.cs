@@ -61,6 +61,7 @@ namespace SE5_Data_Viewer
 			for(int i=0; i<lines.Count; i++){
 				string line = (string)lines[i];
 				string trimmed = line.Trim();
+				int pos = line.IndexOf(":=");
 				if(trimmed.Length == 0){
 					entry = null;
 					comment = null;
@@ -82,8 +83,7 @@ namespace SE5_Data_Viewer
 						nodes.Add(comment);
 					} else comment.value = comment.value + "\r\n" + line;
 					entry = null;
-				} else if(line.IndexOf(":=") >= 0){
-					int pos = line.IndexOf(":=");
+				} else if(pos >= 0){
 					if(entry == null){
 						entry = new SENodeEntry();
 						nodes.Add(entry);
