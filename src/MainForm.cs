@@ -64,6 +64,8 @@ namespace SE5_Datafile_Viewer
 
 		private string currentFileName;
 		private SEFile currentParseTree;
+		// The whole file's text while textBox1 shows one section, else null.
+		private string fileText;
 		
 		public MainForm()
 		{
@@ -551,6 +553,7 @@ namespace SE5_Datafile_Viewer
 		/// </summary>
 		private void parseTextFile(string fileName){
 			currentFileName = fileName;
+			fileText = null;
 			currentParseTree = new SEFile(fileName);
 			ProgressWindow p = new ProgressWindow();
 			p.Text = "Now parsing file...";
@@ -566,6 +569,7 @@ namespace SE5_Datafile_Viewer
 				tabController.SelectedTab = tabListView;
 			} else {
 				this.statusBar1.Text = "Failed to parse " + currentFileName + "!";
+				treeViewSections.Nodes.Clear();
 				MessageBox.Show("Failed to parse " + currentFileName + "!" + 
 								"\nReason: " + currentParseTree.getLastError() + "\n",
 								"Unparsable File",MessageBoxButtons.OK,MessageBoxIcon.Warning);
@@ -614,11 +618,13 @@ namespace SE5_Datafile_Viewer
 			StreamReader inFile = File.OpenText(fileName);
 			this.textBox1.Text = "";
 			this.textBox1.Text = inFile.ReadToEnd();
+			fileText = null;
 			inFile.Close();
 		}
 
 		private void saveTextFile(string fileName){
-			string outText = this.textBox1.Text;
+			// While one section is shown, the whole file's text is written, not the section's.
+			string outText = (fileText != null) ? fileText : this.textBox1.Text;
 			FileInfo fileToWrite = new FileInfo(fileName);
 			// CreateText overwrites any existing file and writes UTF-8.
 			StreamWriter outFile = fileToWrite.CreateText();
@@ -686,12 +692,15 @@ namespace SE5_Datafile_Viewer
 		#region TreeView Event Handlers
 		private void treeViewSections_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e) {
 			string EOL = "\r\n";
+			// The root node is the file, not a section.
+			if(e.Node.Parent == null) return;
 			// Child nodes are added in the same order as the parse tree array, so a node's index
 			// is also its section's index.
 			int sectionIndex = e.Node.Index;
 			ArrayList sections = currentParseTree.getParseTree().getArray();
 			object section = sections[sectionIndex];
 			//Clear the list view and the display text.
+			if(fileText == null) fileText = this.textBox1.Text;
 			this.textBox1.Text = "";
 			this.listView1.Items.Clear();
 			StringBuilder displayText = new StringBuilder(1024);

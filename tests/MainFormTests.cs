@@ -45,6 +45,14 @@ namespace DataViewer.Tests
 				call(f, "MenuItemSaveClick", null, EventArgs.Empty);
 				Assert.Equal("Name := Edited", File.ReadAllText(path));
 				Assert.Equal("File saved.", field<StatusBar>(f, "statusBar1").Text);
+				// With one section shown, Save still writes the whole file.
+				File.WriteAllText(path, DataFile);
+				f.Show();
+				call(f, "parseTextFile", path);
+				TreeView tree = field<TreeView>(f, "treeViewSections");
+				tree.SelectedNode = tree.Nodes[0].Nodes[3];
+				call(f, "MenuItemSaveClick", null, EventArgs.Empty);
+				Assert.Equal(DataFile, File.ReadAllText(path));
 			}
 		}
 
@@ -57,6 +65,8 @@ namespace DataViewer.Tests
 				call(f, "SaveFileDialog1FileOk", null, new CancelEventArgs());
 				Assert.Equal("Name := New", File.ReadAllText(path));
 				Assert.Equal("File saved as " + path, field<StatusBar>(f, "statusBar1").Text);
+				// The dialog must take a name that does not exist yet.
+				Assert.False(field<SaveFileDialog>(f, "saveFileDialog1").CheckFileExists);
 			}
 			File.Delete(path);
 		}
@@ -86,6 +96,13 @@ namespace DataViewer.Tests
 				for(int i=0; i<labels.Length; i++) labels[i] = top.Nodes[i].Text;
 				Assert.Equal(new string[]{"*BEGIN*", "Comment", "TITLE BREAK", "Laser", "Missile", "*END*"}, labels);
 				Assert.Equal("Opened and parsed " + path, field<StatusBar>(f, "statusBar1").Text);
+				// A file that fails to parse leaves none of the last file's nodes to select.
+				Timer t = new Timer();
+				t.Tick += delegate { foreach(Form w in Application.OpenForms) if(w.Text == "Unparsable File"){ w.Close(); break; } };
+				t.Start();
+				call(f, "parseTextFile", tempFile("****\nbroken\n"));
+				t.Stop();
+				Assert.Empty(field<TreeView>(f, "treeViewSections").Nodes);
 			}
 		}
 
